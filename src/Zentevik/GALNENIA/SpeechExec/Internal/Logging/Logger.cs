@@ -24,7 +24,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Internal.Logging
 
         public static void LogError(Exception exception)
         {
-            System.Diagnostics.Trace.TraceError(ExceptionManager.ExceptionString(exception));
+            LogError(ExceptionManager.ExceptionString(exception));
         }
     }
 }
